@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Concurrent;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO.Ports;
+using System.Numerics;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using SimpleDataLogger1.Properties;
+using DraroNex;
+using BelrerexSimpleLc;
+
+namespace SimpleDataLogger1
+{
+    [Guid("fc62c480-60b7-205b-e439-eb8889e989c4")]
+    public partial class Form1 : Form
+    {
+        private bool isRunning;
+
+        private bool isLogging;
+
+        private BindingList<ComPort> comPorts;
+        private readonly ConcurrentStack<Operations> pendingOperations;
+        private LicenseList licenseList;
+        private readonly string applicationTitle;
+        private System.Windows.Forms.Timer refreshTimer;
+        private CancellationTokenSource cancellationSource;
+        public readonly EventLogUpdater eventLogUpdater;
+        private bool isInitialized;
+        private readonly object syncLock;
+        private IInput inputDevice;
+        private System.Threading.Timer backgroundTimer;
+
+        private IContainer components;
+        private TabControl mainTabs;
+        private TabPage tabPageSetup;
+        private TabPage tabPageLog;
+        private TabPage tabPageConfig;
+        private TabPage tabPageDevices;
+        private TabPage tabPageLicense;
+        private TabPage tabPageAbout;
+        private TabPage tabPageSchedule;
+        private TableLayoutPanel buttonLayout;
+        private Button startButton;
+        private Button stopButton;
+        private Button clearButton;
+        private GroupBox logGroup;
+        private RichTextBox eventLogBox;
+        private StatusStrip statusBar;
+        private TableLayoutPanel settingsLayout;
+        private GroupBox modeGroup;
+        private RadioButton modeOneRadio;
+        private RadioButton modeTwoRadio;
+        private ToolStripStatusLabel statusLabel;
+        private GroupBox portGroup;
+        private Button connectButton;
+        private Button disconnectButton;
+        private ComboBox baudRateBox;
+        private ComboBox portNameBox;
+        private Label portLabel;
+        private Label baudRateLabel;
+        private ComboBox dataBitsBox;
+        private ComboBox parityBox;
+        private ComboBox stopBitsBox;
+        private ComboBox handshakeBox;
+        private ComboBox flowControlBox;
+        private Label dataBitsLabel;
+        private Label parityLabel;
+        private Label stopBitsLabel;
+        private Label handshakeLabel;
+        private Button refreshPortsButton;
+        private Panel previewPanel;
+        private Label nameLabel;
+        private Label valueLabel;
+        private TextBox commandTextBox;
+        private TextBox responseTextBox;
+        private TableLayoutPanel footerLayout;
+        private Label hintLabel;
+        private RichTextBox notesBox;
+        private Label noteLabel;
+        private Label timestampLabel;
+        private ErrorProvider validationProvider;
+        private ToolTip helpTooltip;
+        private Button saveButton;
+        private Label unitLabel;
+        private GroupBox scheduleGroup;
+        private ComboBox intervalBox;
+        private ComboBox unitBox;
+        private Label intervalLabel;
+        private Label startTimeLabel;
+        private GroupBox filterGroup;
+        private ComboBox filterBox;
+        private Label filterLabel;
+        private Label sourceLabel;
+        private ComboBox sourceBox;
+        private TabPage tabPageExport;
+        private Button exportButton;
+        private Label pathLabel;
+        private TextBox pathTextBox;
+        private Label fileNameLabel;
+        private TextBox fileNameTextBox;
+        private Label formatLabel;
+        private ComboBox formatBox;
+        private Label rangeLabel;
+        private Label countLabel;
+        private Label sizeLabel;
+        private Label offsetLabel;
+        private LicenseUserControl licenseControl;
+        private GroupBox autoStartGroup;
+        private CheckBox autoStartCheck;
+        private NumericUpDown delayUpDown;
+        private CheckBox retryCheck;
+        private Label delayLabel;
+        private GroupBox retryGroup;
+        private NumericUpDown retryCountUpDown;
+        private NumericUpDown retryDelayUpDown;
+        private RadioButton retryFixedRadio;
+        private RadioButton retryBackoffRadio;
+        private TextBox retryNoteBox;
+        private Label retryNoteLabel;
+        private CheckBox logRotateCheck;
+        private Label rotateLabel;
+        private Label maxSizeLabel;
+        private Label thresholdLabel;
+        private TextBox thresholdTextBox;
+        private Label prefixLabel;
+        private Label suffixLabel;
+        private LinkLabel helpLink;
+        private TextBox linkTextBox;
+        private Label linkLabel;
+        private CheckBox verboseCheck;
+        private Label verboseLabel;
+        private SetDefaultCommandButton defaultCommandButton;
+        private Button resetButton;
+        private GroupBox optionsGroup;
+        private GroupBox displayGroup;
+        private Button testButton;
+        private CheckBox showTimeCheck;
+        private Label showTimeLabel;
+        private Label hoursLabel;
+        private Button browseButton;
+        private Label browseLabel;
+        private CheckBox wordWrapCheck;
+        private ComboBox themeBox;
+        private CheckBox boldCheck;
+        private Label themeLabel;
+        private NumericUpDown fontSizeUpDown;
+        private Label fontSizeLabel;
+        private CheckBox topMostCheck;
+        private GroupBox layoutGroup;
+        private TextBox soundTextBox;
+        private Label soundLabel;
+        private CheckBox beepCheck;
+        private CheckBox compactCheck;
+        private Label compactLabel;
+        private CheckBox gridCheck;
+        private GroupBox marginGroup;
+        private Label marginLabel;
+        private NumericUpDown marginUpDown;
+        private CheckBox italicCheck;
+        private GroupBox advancedGroup;
+        private Label cacheLabel;
+        private Label bufferLabel;
+        private NumericUpDown bufferSizeUpDown;
+        private CheckBox flushCheck;
+        private ComboBox encodingBox;
+        private Label encodingLabel;
+        private CheckBox appendCheck;
+        private GroupBox networkGroup;
+        private Label hostLabel;
+        private NumericUpDown portUpDown;
+        private Label portNumberLabel;
+        private TextBox hostTextBox;
+        private Label timeoutLabel;
+        private TextBox timeoutTextBox;
+        private DateTimePicker startDatePicker;
+        private Label dateLabel;
+        private CheckBox enabledCheck;
+
+        public Form1()
+        {
+            comPorts = new BindingList<ComPort>();
+            pendingOperations = new ConcurrentStack<Operations>();
+            syncLock = new object();
+
+            CultureInfo.CurrentUICulture = new CultureInfo("", false);
+
+            InitializeComponent();
+            eventLogUpdater = new EventLogUpdater(this, eventLogBox, Settings.Default.EVENTLOGMAXLINES,
+                Settings.Default.EVENTLOGAUTOSCROLL);
+            applicationTitle = Application.ProductName + " NoVersionInfo" + Application.ProductVersion;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace DraroNex
+{
+    public enum DeviceType
+    {
+        Text,
+        Number
+    }
+}
