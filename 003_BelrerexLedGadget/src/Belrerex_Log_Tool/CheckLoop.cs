@@ -68,13 +68,13 @@ namespace DraroNex
                         s = await Task.Run(
                                           () =>
                                           NumberFormatter
-                                             .Format(extendedNumber: s, use: UseComma,
-                                                     style: NumberStyles.Number))
+                                             .Format(capturedString: s, useComma: UseComma,
+                                                     numberStyles: NumberStyles.Number))
                                       .ConfigureAwait(continueOnCapturedContext: false);
 
-                    if (NumberComparator.IsOutOfBounds(number: s, use: UseComma,
-                                                       lessThan: LessThan,
-                                                       greaterThan: GreaterThan)
+                    if (NumberComparator.IsOutOfBounds(numberString: s, usesComma: UseComma,
+                                                       lower: LessThan,
+                                                       upper: GreaterThan)
                      ) Cts.Cancel();
 
                     if (EventLogEnabled)

@@ -101,6 +101,16 @@ namespace DraroNex
         }
 
         /// <summary>
+        /// Open the port with the parameters already set.
+        /// </summary>
+        /// <returns>An empty string.</returns>
+        public string Connect()
+        {
+            Open();
+            return string.Empty;
+        }
+
+        /// <summary>
         /// Gets a formatted message of the port settings for display.
         /// </summary>
         /// <returns>The status message.</returns>

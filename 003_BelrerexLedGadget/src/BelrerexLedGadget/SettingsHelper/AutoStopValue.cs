@@ -23,7 +23,7 @@ namespace DraroNex.SettingsHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SettingChanging(object sender, SettingChangingEventArgs e)
         {
-            if ((e.SettingName == "_AutoStopValue") || (e.SettingName == "_AutoStopValue2"))
+            if ((e.SettingName == "AUTOSTOPLESSTHAN") || (e.SettingName == "AUTOSTOPGREATERTHAN"))
             {
                 if (!IsValid(e.NewValue.ToString()))
                 {
