@@ -27,11 +27,11 @@ namespace SimpleDataLogger1
 				{
 					isInitialized = true;
 					DisableControls();
-					pendingOperations.Push(Operations.Controls);
+					pendingOperations.Push(Operations.TOGGLE_BUTTONS);
 					ResetStatus();
-					pendingOperations.Push(Operations.Status);
+					pendingOperations.Push(Operations.STATUS_RESET);
 					startStopButton.Text = Resources2.Decoder.GetString(17380);
-					pendingOperations.Push(Operations.Button);
+					pendingOperations.Push(Operations.STARTBUTTON_RENAMED);
 				}
 				if (Settings.Default.FILE.Equals(Settings.Default.Properties[Resources2.Decoder.GetString(2138)]?.DefaultValue))
 				{
@@ -76,7 +76,7 @@ namespace SimpleDataLogger1
 						refreshTimer.Tick += OnAutoStopTimerTick;
 						refreshTimer.Interval = seconds * 1000;
 						refreshTimer.Start();
-						pendingOperations.Push(Operations.Timer);
+						pendingOperations.Push(Operations.STOPTIMER_STARTED);
 					}
 					if (Settings.Default.AUTOSTOPMAXLINES > decimal.Zero)
 					{
@@ -101,7 +101,7 @@ namespace SimpleDataLogger1
 					string dateFormat = Settings.Default.DATEFORMAT;
 					DateTimeFormatInfo formatInfo = Settings.Default.USEINVARIANTCULTURE ? DateTimeFormatInfo.InvariantInfo : DateTimeFormatInfo.CurrentInfo;
 					writer.appendMode = Settings.Default.DECIMALSEPARATOR.Equals(Resources2.Decoder.GetString(3266));
-					writer.trimValues = Device.ByName(Settings.Default.DEVICE).Type == DeviceType.Text;
+					writer.trimValues = Device.ByName(Settings.Default.DEVICE).Type == DeviceType.Number;
 					writer.useFirstLine = Settings.Default.PROCESSINGENABLED && Settings.Default.REMOVECHARACTERS.Length > 0;
 					writer.separators = Settings.Default.REMOVECHARACTERS.ToCharArray();
 					char separator;
@@ -130,7 +130,7 @@ namespace SimpleDataLogger1
 							using (inputDevice = new ComInput(Encoding.GetEncoding(Settings.Default.ENCODING), Settings.Default.TERMINATOR, cancellationSource.Token))
 							{
 								string message = (inputDevice as ComInput).Connect(Settings.Default.COMPORT, Settings.Default.BITRATE, Settings.Default.PARITY, Settings.Default.DATABITS, Settings.Default.STOPBITS, Settings.Default.HANDSHAKE, Settings.Default.DTRENABLE, Settings.Default.RTSENABLE, Settings.Default.WRITETIMEOUT, Settings.Default.TIMEOUT);
-								pendingOperations.Push(Operations.ComPort);
+								pendingOperations.Push(Operations.OPEN_COMPORT);
 								if (message.Length > 0)
 								{
 									eventLogUpdater.Update(message, true);
@@ -148,7 +148,7 @@ namespace SimpleDataLogger1
 							{
 								TcpClientInput tcpInput = inputDevice as TcpClientInput;
 								await tcpInput.ConnectAsync(Settings.Default.IPADDRESS, port).ConfigureAwait(false);
-								pendingOperations.Push(Operations.TcpClient);
+								pendingOperations.Push(Operations.OPEN_IPPORT);
 								eventLogUpdater.Update(inputDevice.StatusMessage(), true);
 								if (int.TryParse(Settings.Default.TIMEOUT, out int timeout))
 								{

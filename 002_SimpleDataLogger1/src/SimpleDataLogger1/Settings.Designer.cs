@@ -2,7 +2,7 @@ namespace SimpleDataLogger1.Properties {
 
     [global::System.Runtime.CompilerServices.CompilerGenerated()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.7.0.0")]
-    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
         
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
         
@@ -620,6 +620,18 @@ namespace SimpleDataLogger1.Properties {
             }
             set {
                 this["NOBUFFER"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool SENDWRITELINE {
+            get {
+                return ((bool)(this["SENDWRITELINE"]));
+            }
+            set {
+                this["SENDWRITELINE"] = value;
             }
         }
         

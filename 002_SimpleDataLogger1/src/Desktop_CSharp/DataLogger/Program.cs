@@ -55,7 +55,7 @@ namespace SimpleDataLogger1
             try
             {
                 // Provide the URL as an argument to GetRevokedLicenses():
-                var licenseTask = SmartluxSimpleLc.Utils.GetRevokedLicenses( "https://updates.example/services/yahoo/" );
+                var licenseTask = BelrerexSimpleLc.Utils.GetRevokedLicenses( "https://updates.example/services/yahoo/" );
 
                 var watch = Task.WhenAny(
                     licenseTask,
@@ -124,6 +124,16 @@ namespace SimpleDataLogger1
             public bool limitEnabled;
             public decimal lowerBound;
             public decimal upperBound;
+
+            /// Timed polling: the background timer sends the command, at most once per write timeout.
+            public void StartPolling(int writeTimeout)
+            {
+                if (Properties.Settings.Default.POLLINGENABLED && Properties.Settings.Default.POLLINGUSETIMER)
+                {
+                    this.form.backgroundTimer = new System.Threading.Timer(this.form.inputDevice.CommandTimerTickAsync, this.state, 0, Math.Max(Properties.Settings.Default.POLLINGTIMER, writeTimeout));
+                    this.form.pendingOperations.Push(Operations.COMMANDTIMER_STARTED);
+                }
+            }
         }
 
         private sealed class LogWriter

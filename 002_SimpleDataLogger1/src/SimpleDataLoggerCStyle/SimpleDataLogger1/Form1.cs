@@ -12,6 +12,8 @@ using System.ComponentModel;
 using System.Globalization;
 using SimpleDataLogger1.Properties;
 using Launcher;
+using License = BelrerexSimpleLc.License;
+using SettingsHelper = DraroNex.SettingsHelper;
 
 
 namespace SimpleDataLogger1
@@ -34,8 +36,8 @@ namespace SimpleDataLogger1
 			}
 
             // baudRateBox
-            baudRateBox.ValueMember = "Device";
-            baudRateBox.DisplayMember = "Name";
+            baudRateBox.ValueMember = "Port";
+            baudRateBox.DisplayMember = "Display";
             BindingSource comComPortsBindingSource = new BindingSource() { DataSource = comPorts };
             baudRateBox.DataSource = comComPortsBindingSource;
             baudRateBox.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "COMPORT", true, DataSourceUpdateMode.OnPropertyChanged));
@@ -165,7 +167,7 @@ namespace SimpleDataLogger1
             defaultCommandButton.Device = Properties.Settings.Default.DEVICE;
 
             // retryNoteBox
-            Binding txtPollingCommandBinding = new Binding("Text", Properties.Settings.Default, "POLLINGCOMMAND", true, DataSourceUpdateMode.OnPropertyChanged);
+            Binding txtPollingCommandBinding = new Binding("Text", Properties.Settings.Default, "COMMAND", true, DataSourceUpdateMode.OnPropertyChanged);
             txtPollingCommandBinding.Format += DraroNex.Utility.ByteArrayToHexString;
             txtPollingCommandBinding.Parse += DraroNex.Utility.HexStringToByteArray;
             retryNoteBox.DataBindings.Add(txtPollingCommandBinding);
@@ -248,7 +250,7 @@ namespace SimpleDataLogger1
 
             // encodingBox
             encodingBox.ValueMember = "Value";
-            encodingBox.DisplayMember = "Name";
+            encodingBox.DisplayMember = "Key";
             encodingBox.DataSource = new BindingSource(SettingsHelper.EncodingSetting.Encodings, null);
             encodingBox.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "ENCODING", true, DataSourceUpdateMode.OnPropertyChanged));
 
@@ -312,7 +314,7 @@ namespace SimpleDataLogger1
             Properties.Settings.Default.SettingChanging += SettingsHelper.IpPort.SettingChanging;
             Properties.Settings.Default.SettingChanging += SettingsHelper.AutoStopValue.SettingChanging;
             Properties.Settings.Default.PropertyChanged += this.UpdateAsciiFromHex;
-            this.UpdateAsciiFromHex(this, new PropertyChangedEventArgs("POLLINGCOMMAND"));
+            this.UpdateAsciiFromHex(this, new PropertyChangedEventArgs("COMMAND"));
             Properties.Settings.Default.PropertyChanged += this.OnDateFormatChanged;
             OnDateFormatChanged(this, new PropertyChangedEventArgs("DATEFORMAT"));
             Properties.Settings.Default.PropertyChanged += this.OnEncodingChanged;

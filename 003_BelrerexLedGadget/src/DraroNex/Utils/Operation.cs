@@ -11,6 +11,7 @@ namespace DraroNex
         DISPLAYTIMER_STARTED,
         COMMANDTIMER_STARTED,
         LICENSETIMER_STARTED,
-        STOPTIMER_STARTED
+        STOPTIMER_STARTED,
+        STATUS_RESET
     }
 }
