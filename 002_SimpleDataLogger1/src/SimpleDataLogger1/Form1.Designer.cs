@@ -51,7 +51,7 @@ namespace SimpleDataLogger1
             this.encodingBox = ComboBox(ComboBoxStyle.DropDownList);
             this.modeOneRadio = new RadioButton { Text = "COM port", AutoSize = true };
             this.modeTwoRadio = new RadioButton { Text = "Network (TCP)", AutoSize = true };
-            this.modeGroup = new GroupBox { Text = "Connection", AutoSize = true, Dock = DockStyle.Fill };
+            this.modeGroup = new GroupBox { Text = "Connection", Height = 48, Dock = DockStyle.Fill };
             this.modeGroup.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, Controls = { this.modeOneRadio, this.modeTwoRadio } });
             this.baudRateBox = ComboBox(ComboBoxStyle.DropDownList);
             this.dataBitsBox = ComboBox(ComboBoxStyle.DropDownList);

@@ -16,6 +16,31 @@ namespace SimpleDataLogger1
 {
     public partial class Form1
     {
+        /// <summary>
+        /// Mono's WinForms does not update a bound control when its data source announces a change:
+        /// each binding reads its value anew when its property changes.
+        /// </summary>
+        private void ReadBindingsOnSourceChange(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                {
+                    if (binding.DataSource is INotifyPropertyChanged source)
+                    {
+                        source.PropertyChanged += (sender, e) =>
+                        {
+                            if (e.PropertyName == binding.BindingMemberInfo.BindingField)
+                            {
+                                binding.ReadValue();
+                            }
+                        };
+                    }
+                }
+                ReadBindingsOnSourceChange(control);
+            }
+        }
+
         private void ShowSelectedUseFieldPanel(bool useCom)
         {
             portGroup.Visible = useCom;

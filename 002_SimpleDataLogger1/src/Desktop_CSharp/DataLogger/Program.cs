@@ -51,6 +51,7 @@ namespace SimpleDataLogger1
             }
 
             this.isRunning = this.BindSettingsControls();
+            this.ReadBindingsOnSourceChange(this);
 
             try
             {

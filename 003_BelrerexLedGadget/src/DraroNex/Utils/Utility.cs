@@ -89,7 +89,16 @@ namespace DraroNex
 
         public static Line ReadNextLine(SerialPort port, int terminator, Encoding encoding, CancellationToken ctsToken)
         {
-            return ReadNextLine(port.ReadByte, terminator, encoding, ctsToken);
+            return ReadNextLine(() =>
+            {
+                // Under Mono a read without timeout does not end when the port is closed: wait for data until stopped.
+                while (port.ReadTimeout == SerialPort.InfiniteTimeout && !ctsToken.IsCancellationRequested && port.BytesToRead == 0)
+                {
+                    Thread.Sleep(20);
+                }
+                ctsToken.ThrowIfCancellationRequested();
+                return port.ReadByte();
+            }, terminator, encoding, ctsToken);
         }
 
         public static Line ReadNextLine(Stream stream, int terminator, Encoding encoding, CancellationToken ctsToken)
@@ -100,17 +109,21 @@ namespace DraroNex
         /// <summary>
         /// Reads the bytes up to the terminator byte (left out of the line). A read timeout ends
         /// the line when something has been read; with no terminator (-1) that is the only end.
+        /// A read that fails once logging is stopped ends with an IOException: the input was closed.
         /// </summary>
         private static Line ReadNextLine(Func<int> readByte, int terminator, Encoding encoding, CancellationToken ctsToken)
         {
             var bytes = new List<byte>();
             while (true)
             {
-                ctsToken.ThrowIfCancellationRequested();
                 int b;
                 try
                 {
                     b = readByte();
+                }
+                catch (Exception ex) when (ctsToken.IsCancellationRequested)
+                {
+                    throw new IOException("The input was closed.", ex);
                 }
                 catch (Exception ex) when (IsTimeout(ex))
                 {
