@@ -15,6 +15,8 @@ using System.Windows.Forms;
 using DraroNex;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SimpleDataLogger.Tests
 {
     public class LibraryTests
@@ -201,13 +203,15 @@ namespace SimpleDataLogger.Tests
         [Fact]
         public async Task ReadNextLineWithoutTerminatorEndsAtReadTimeout()
         {
-            var (listener, device) = Device(async s =>
+            var (listener, device) = Device(s =>
             {
-                await Task.Delay(600);
-                await Send(s, "12.5 g");
-                await Task.Delay(600);
-                await Send(s, "13 g");
-                await Task.Delay(600);
+                foreach (string reading in new[] { "12.5 g", "13 g" })
+                {
+                    Thread.Sleep(600);
+                    s.Write(Encoding.ASCII.GetBytes(reading), 0, reading.Length);
+                }
+                Thread.Sleep(600);
+                return Task.CompletedTask;
             });
             using (var client = new TcpClient())
             {
