@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -93,6 +94,48 @@ namespace SimpleDataLogger.Tests
             Assert.Equal(new[] { "1.00", "2.00", "3.00" }, lines);
             Assert.Equal(new[] { "S", "S", "S" }, commands);
             Assert.Equal(new[] { "S", "S", "S" }, reports);
+        }
+
+        [Fact]
+        public async Task LogsComDeviceWithTimedPolling()
+        {
+            // The scale stand-in on a pseudo-terminal; Mono opens it with stubs/ptyioctl.so preloaded.
+            string port = Path.Combine(Path.GetTempPath(), "sdl-tty-" + Guid.NewGuid().ToString("N"));
+            string scale = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/scale.py");
+            using (var socat = Process.Start(new ProcessStartInfo("socat", $"PTY,link={port},raw,echo=0 \"EXEC:python3 {scale}\"") { UseShellExecute = false }))
+            {
+                try
+                {
+                    for (int i = 0; i < 100 && !File.Exists(port); i++)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    var cts = new CancellationTokenSource();
+                    var stream = new MemoryStream();
+                    var reports = new List<string>();
+                    var progress = new SyncProgress(r => reports.Add(r.Line.Data));
+                    using (var input = new ComInput(Encoding.ASCII, "10", cts.Token))
+                    using (var output = OutputFactory.GetFileOutput(stream, cts, ',', "\n", 1, "None", "None", DateTimeFormatInfo.InvariantInfo, false, false, "", true, 3))
+                    {
+                        Assert.Equal("", input.Connect(port, 9600, "None", 8, "One", "None", true, false, 500, ""));
+                        Assert.StartsWith($"{port}: 9600 8N parity:none, handshake:none, terminator:10, read timeout:none", input.StatusMessage());
+                        var state = new State(null, progress, Encoding.ASCII.GetBytes("S\r\n"), "S", null);
+                        using (new System.Threading.Timer(input.CommandTimerTickAsync, state, 0, 300))
+                        {
+                            var loop = LoopFactory.CreateLoop(input, output, cts, new Regex(DraroNex.Device.GENERIC.Pattern), true, true, 0, state.Command,
+                                false, new char[0], true, false, true, state, progress, true);
+                            await Assert.ThrowsAsync<TaskCanceledException>(loop.ComplexReadWriteLoop);
+                        }
+                    }
+                    Assert.Equal("12.50\n12.75\n13.00\n", Encoding.ASCII.GetString(stream.ToArray()));
+                    Assert.Equal("S", reports.First());
+                    Assert.Contains("ST,GS,    12.75 g\r", reports);
+                }
+                finally
+                {
+                    socat.Kill();
+                }
+            }
         }
 
         internal class SyncProgress : IProgress<ProgressReport>
