@@ -243,28 +243,24 @@ namespace SimpleDataLogger.Tests
             Assert.Throws<EndOfStreamException>(() => Utility.ReadNextLine(stream, 10, Encoding.ASCII, CancellationToken.None));
         }
 
-        [Fact]
-        public async Task ReadNextLineWithoutTerminatorEndsAtReadTimeout()
+        /// <summary>A device stream whose read times out, as Mono's NetworkStream does, where the data holds '|'.</summary>
+        class TimingOutStream : MemoryStream
         {
-            var (listener, device) = Device(s =>
+            public TimingOutStream(string data) : base(Encoding.ASCII.GetBytes(data)) { }
+
+            public override int ReadByte()
             {
-                foreach (string reading in new[] { "12.5 g", "13 g" })
-                {
-                    Thread.Sleep(600);
-                    s.Write(Encoding.ASCII.GetBytes(reading), 0, reading.Length);
-                }
-                Thread.Sleep(600);
-                return Task.CompletedTask;
-            });
-            using (var client = new TcpClient())
-            {
-                await client.ConnectAsync("127.0.0.1", Port(listener));
-                client.ReceiveTimeout = 200;
-                var stream = client.GetStream();
-                Assert.Equal("12.5 g", Utility.ReadNextLine(stream, -1, Encoding.ASCII, CancellationToken.None).Data);
-                Assert.Equal("13 g", Utility.ReadNextLine(stream, -1, Encoding.ASCII, CancellationToken.None).Data);
+                int b = base.ReadByte();
+                return b != '|' ? b : throw new IOException("timed out", new SocketException((int)SocketError.WouldBlock));
             }
-            listener.Stop();
+        }
+
+        [Fact]
+        public void ReadNextLineWithoutTerminatorEndsAtReadTimeout()
+        {
+            var stream = new TimingOutStream("||12.5 g|13 g\r\n|");
+            Assert.Equal("12.5 g", Utility.ReadNextLine(stream, -1, Encoding.ASCII, CancellationToken.None).Data);
+            Assert.Equal("13 g\r\n", Utility.ReadNextLine(stream, -1, Encoding.ASCII, CancellationToken.None).Data);
         }
 
         [Theory]

@@ -186,7 +186,7 @@ namespace SimpleDataLogger.Tests
             {
                 Settings.Default.AUTOSTOP = true;
                 Settings.Default.AUTOSTOPMAXLINES = setting == "AUTOSTOPMAXLINES" ? 3 : 0;
-                Settings.Default.AUTOSTOPTIME = new DateTime(2000, 1, 1, 0, 0, setting == "AUTOSTOPTIME" ? 1 : 0);
+                Settings.Default.AUTOSTOPTIME = new DateTime(2000, 1, 1, 0, 0, setting == "AUTOSTOPTIME" ? 2 : 0);
                 Settings.Default.AUTOSTOPGREATERTHAN = setting == "AUTOSTOPGREATERTHAN" ? "13.1" : "";
             }, () => { });
             Assert.InRange(lines.Length, minLines, maxLines);
