@@ -112,6 +112,9 @@ namespace SimpleDataLogger.Tests
             Assert.Equal("AND FG 3000 : 127.0.0.1 : 10001", window.Ui(() => window.Get<Button>("stopButton").Text));
             Assert.Equal("250 ms Delay", window.Ui(() => window.Get<Label>("txcTimer").Text));
 
+            window.Ui(() => window.Show<ComboBox>("sourceBox").SelectedIndex = 2);
+            Assert.Equal("Tab", window.Ui(() => Settings.Default.VALUESEPARATOR));
+
             window.Click("defaultCommandButton");
             Assert.Equal("52 50 0D 0A", window.Ui(() => window.Get<TextBox>("retryNoteBox").Text));
             Assert.Equal("RP<0D><0A>", window.Ui(() => window.Get<Label>("valueLabel").Text));

@@ -54,11 +54,11 @@ namespace SimpleDataLogger1
             this.modeGroup = new GroupBox { Text = "Connection", Height = 48, Dock = DockStyle.Fill };
             this.modeGroup.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, Controls = { this.modeOneRadio, this.modeTwoRadio } });
             this.baudRateBox = ComboBox(ComboBoxStyle.DropDownList);
-            this.dataBitsBox = ComboBox(ComboBoxStyle.DropDownList);
-            this.parityBox = ComboBox(ComboBoxStyle.DropDownList);
-            this.comStopBits = ComboBox(ComboBoxStyle.DropDownList);
-            this.handshakeBox = ComboBox(ComboBoxStyle.DropDownList);
-            this.themeBox = ComboBox(ComboBoxStyle.DropDownList);
+            this.dataBitsBox = ComboBox(ComboBoxStyle.DropDown);
+            this.parityBox = ComboBox(ComboBoxStyle.DropDown);
+            this.comStopBits = ComboBox(ComboBoxStyle.DropDown);
+            this.handshakeBox = ComboBox(ComboBoxStyle.DropDown);
+            this.themeBox = ComboBox(ComboBoxStyle.DropDown);
             this.formatBox = ComboBox(ComboBoxStyle.DropDown);
             this.fileNameTextBox = new TextBox();
             this.portGroup = new GroupBox { Text = "COM port", AutoSize = true, Dock = DockStyle.Fill };
@@ -85,12 +85,12 @@ namespace SimpleDataLogger1
             this.rbSendWriteLineFalse = new RadioButton { Text = "WriteLine", AutoSize = true };
 
             // Output
-            this.unitBox = ComboBox(ComboBoxStyle.DropDownList);
-            this.intervalBox = ComboBox(ComboBoxStyle.DropDownList);
+            this.unitBox = ComboBox(ComboBoxStyle.DropDown);
+            this.intervalBox = ComboBox(ComboBoxStyle.DropDown);
             this.timestampLabel = new Label { AutoSize = true };
             this.showTimeCheck = new CheckBox { Text = "Invariant culture for date and time", AutoSize = true };
-            this.filterBox = ComboBox(ComboBoxStyle.DropDownList);
-            this.sourceBox = ComboBox(ComboBoxStyle.DropDownList);
+            this.filterBox = ComboBox(ComboBoxStyle.DropDown);
+            this.sourceBox = ComboBox(ComboBoxStyle.DropDown);
             this.compactCheck = new CheckBox { Text = "Add information", AutoSize = true };
             this.beepCheck = new CheckBox { Text = "Line number", AutoSize = true };
             this.txtComment = new TextBox();
