@@ -18,7 +18,8 @@ namespace SimpleDataLogger1
     {
         /// <summary>
         /// Mono's WinForms does not update a bound control when its data source announces a change:
-        /// each binding reads its value anew when its property changes.
+        /// each binding reads its value anew when its property changes, except in the control being
+        /// edited, which wrote the change.
         /// </summary>
         private void ReadBindingsOnSourceChange(Control parent)
         {
@@ -30,7 +31,7 @@ namespace SimpleDataLogger1
                     {
                         source.PropertyChanged += (sender, e) =>
                         {
-                            if (e.PropertyName == binding.BindingMemberInfo.BindingField)
+                            if (e.PropertyName == binding.BindingMemberInfo.BindingField && !binding.Control.ContainsFocus)
                             {
                                 binding.ReadValue();
                             }
