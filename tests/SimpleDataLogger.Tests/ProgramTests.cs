@@ -119,6 +119,12 @@ namespace SimpleDataLogger.Tests
             Assert.Equal("52 50 0D 0A", window.Ui(() => window.Get<TextBox>("retryNoteBox").Text));
             Assert.Equal("RP<0D><0A>", window.Ui(() => window.Get<Label>("valueLabel").Text));
 
+            window.Ui(() => Settings.Default.SENDWRITELINE = true);
+            Assert.False(window.Ui(() => window.Get<RadioButton>("rbSendWriteLineFalse").Checked));
+            window.Ui(() => window.Get<RadioButton>("rbSendWriteLineFalse").PerformClick());
+            Assert.False(window.Ui(() => Settings.Default.SENDWRITELINE));
+            Assert.False(window.Ui(() => window.Get<CheckBox>("wordWrapCheck").Checked));
+
         }
 
         [Theory]

@@ -82,7 +82,7 @@ namespace SimpleDataLogger1
             this.valueLabel = new Label { AutoSize = true };
             this.defaultCommandButton = new SetDefaultCommandButton { Text = "Device's command", AutoSize = true };
             this.wordWrapCheck = new CheckBox { Text = "Send as line (WriteLine)", AutoSize = true };
-            this.rbSendWriteLineFalse = new RadioButton { Text = "WriteLine", AutoSize = true };
+            this.rbSendWriteLineFalse = new RadioButton { Text = "Send as is (Write)", AutoSize = true };
 
             // Output
             this.unitBox = ComboBox(ComboBoxStyle.DropDown);

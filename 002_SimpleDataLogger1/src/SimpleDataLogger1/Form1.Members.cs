@@ -144,7 +144,7 @@ namespace SimpleDataLogger1
         /// </summary>
         private void OnEncodingChanged(object sender, PropertyChangedEventArgs e)
         {
-            if ((e.PropertyName == "ENCODING" || e.PropertyName == "DEVICE")
+            if ((e.PropertyName == "ENCODING" || e.PropertyName == "DEVICE" || e.PropertyName == "REMOVECHARACTERS")
                 && !DraroNex.SettingsHelper.RemoveCharactersString.IsValid(Settings.Default.REMOVECHARACTERS, Encoding.GetEncoding(Settings.Default.ENCODING)))
             {
                 eventLogUpdater.Warning("The encoding " + Settings.Default.ENCODING + " cannot hold the characters to remove: " + Settings.Default.REMOVECHARACTERS);

@@ -86,7 +86,10 @@ namespace SimpleDataLogger1
             wordWrapCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "SENDWRITELINE", true, DataSourceUpdateMode.OnPropertyChanged));
 
             // rbSendWriteLineFalse
-            rbSendWriteLineFalse.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "SENDWRITELINE", true, DataSourceUpdateMode.OnPropertyChanged));
+            Binding rbSendWriteLineFalseBinding = new Binding("Checked", Properties.Settings.Default, "SENDWRITELINE", true, DataSourceUpdateMode.OnPropertyChanged);
+            rbSendWriteLineFalseBinding.Format += (sender, e) => e.Value = !(bool)e.Value;
+            rbSendWriteLineFalseBinding.Parse += (sender, e) => e.Value = !(bool)e.Value;
+            rbSendWriteLineFalse.DataBindings.Add(rbSendWriteLineFalseBinding);
 
             // formatBox
             formatBox.DataSource = SettingsHelper.Terminator.Values;

@@ -40,7 +40,7 @@ namespace SimpleDataLogger1 {
         // ignore
       }
 
-      return string.CompareOrdinal( Port, comPort?.Display );
+      return string.CompareOrdinal( Port, comPort?.Port );
     }
 
     /// <summary>
