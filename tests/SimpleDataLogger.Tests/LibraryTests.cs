@@ -96,8 +96,10 @@ namespace SimpleDataLogger.Tests
             Assert.Equal(new[] { "S", "S", "S" }, reports);
         }
 
-        [Fact]
-        public async Task LogsComDeviceWithTimedPolling()
+        [Theory]
+        [InlineData("None", false, "")]
+        [InlineData("RequestToSend", true, "RtsEnable ignored since the handshake is set to RequestToSend.")]
+        public async Task LogsComDeviceWithTimedPolling(string handshake, bool rtsEnable, string warning)
         {
             // The scale stand-in on a pseudo-terminal; Mono opens it with stubs/ptyioctl.so preloaded.
             string port = Path.Combine(Path.GetTempPath(), "sdl-tty-" + Guid.NewGuid().ToString("N"));
@@ -117,8 +119,8 @@ namespace SimpleDataLogger.Tests
                     using (var input = new ComInput(Encoding.ASCII, "10", cts.Token))
                     using (var output = OutputFactory.GetFileOutput(stream, cts, ',', "\n", 1, "None", "None", DateTimeFormatInfo.InvariantInfo, false, false, "", true, 3))
                     {
-                        Assert.Equal("", input.Connect(port, 9600, "None", 8, "One", "None", true, false, 500, ""));
-                        Assert.StartsWith($"{port}: 9600 8N parity:none, handshake:none, terminator:10, read timeout:none", input.StatusMessage());
+                        Assert.Equal(warning, input.Connect(port, 9600, "None", 8, "One", handshake, true, rtsEnable, 500, ""));
+                        Assert.StartsWith($"{port}: 9600 8N parity:none, handshake:{handshake.ToLower()}, terminator:10, read timeout:none", input.StatusMessage());
                         var state = new State(null, progress, Encoding.ASCII.GetBytes("S\r\n"), "S", null);
                         using (new System.Threading.Timer(input.CommandTimerTickAsync, state, 0, 300))
                         {

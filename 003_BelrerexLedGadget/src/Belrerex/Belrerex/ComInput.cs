@@ -76,6 +76,7 @@ namespace DraroNex
         /// <returns>An empty string, or a warning when the RTS setting is ignored.</returns>
         public string Connect(string comPort, int bitRate, string parity, int dataBits, string stopBits, string handshake, bool dtrEnable, bool rtsEnable, int writeTimeout, string readTimeout)
         {
+            string message = string.Empty;
             PortName = comPort;
             BaudRate = bitRate;
             Parity = (Parity)Enum.Parse(typeof(Parity), parity);
@@ -90,14 +91,14 @@ namespace DraroNex
             }
             else if(rtsEnable)
             {
-                return "RtsEnable ignored since the handshake is set to RequestToSend.";
+                message = "RtsEnable ignored since the handshake is set to RequestToSend.";
             }
             if (int.TryParse(readTimeout, out int result))
             {
                 ReadTimeout = result;
             }
             Open();
-            return string.Empty;
+            return message;
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace DraroNex
                 }
             }
             catch { }
-            return string.CompareOrdinal(Port, ap?.Display);
+            return string.CompareOrdinal(Port, ap?.Port);
         }
 
         /// <summary>
