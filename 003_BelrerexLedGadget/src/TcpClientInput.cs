@@ -87,7 +87,7 @@ namespace DraroNex {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string StatusMessage() {
-            return "Network Interface Connected";
+            return Connected ? "Network Interface Connected" : "Network Interface Not Connected";
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async void CommandTimerTickAsync(object state) {
