@@ -25,65 +25,65 @@ namespace SimpleDataLogger1
         private bool BindSettingsControls()
         {
 
-            // portNameBox
-            portNameBox.ValueMember = "Name";
-            portNameBox.DisplayMember = "Name";
-            portNameBox.DataSource = Device.Values;
-            portNameBox.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "DEVICE", true, DataSourceUpdateMode.OnPropertyChanged));
+            // comDevice
+            comDevice.ValueMember = "Name";
+            comDevice.DisplayMember = "Name";
+            comDevice.DataSource = Device.Values;
+            comDevice.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "DEVICE", true, DataSourceUpdateMode.OnPropertyChanged));
 			if(Device.Valid(Properties.Settings.Default.DEVICE))
 			{
-				portNameBox.SelectedValue = Properties.Settings.Default.DEVICE;
+				comDevice.SelectedValue = Properties.Settings.Default.DEVICE;
 			}
 
-            // baudRateBox
-            baudRateBox.ValueMember = "Port";
-            baudRateBox.DisplayMember = "Display";
+            // comComPort
+            comComPort.ValueMember = "Port";
+            comComPort.DisplayMember = "Display";
             BindingSource comComPortsBindingSource = new BindingSource() { DataSource = comPorts };
-            baudRateBox.DataSource = comComPortsBindingSource;
-            baudRateBox.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "COMPORT", true, DataSourceUpdateMode.OnPropertyChanged));
+            comComPort.DataSource = comComPortsBindingSource;
+            comComPort.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "COMPORT", true, DataSourceUpdateMode.OnPropertyChanged));
             if(ComPort.IsValid(Properties.Settings.Default.COMPORT, comPorts))
             {
-                baudRateBox.SelectedValue = Properties.Settings.Default.COMPORT;
+                comComPort.SelectedValue = Properties.Settings.Default.COMPORT;
             }
 
-            // modeOneRadio
-            modeOneRadio.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "USECOM", true, DataSourceUpdateMode.OnPropertyChanged));
+            // rbUseComTrue
+            rbUseComTrue.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "USECOM", true, DataSourceUpdateMode.OnPropertyChanged));
             if(Properties.Settings.Default.USECOM)
             {
-                modeOneRadio.Checked = true;
+                rbUseComTrue.Checked = true;
             } else
             {
-                modeTwoRadio.Checked = true;
+                rbUseComFalse.Checked = true;
             }
             ShowSelectedUseFieldPanel(Properties.Settings.Default.USECOM);
 
-            // dataBitsBox
-            dataBitsBox.DataSource = SettingsHelper.BitRate.Values;
-            dataBitsBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "BITRATE", true, DataSourceUpdateMode.OnPropertyChanged));
-            dataBitsBox.Text = Properties.Settings.Default.BITRATE.ToString();
+            // comBitRate
+            comBitRate.DataSource = SettingsHelper.BitRate.Values;
+            comBitRate.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "BITRATE", true, DataSourceUpdateMode.OnPropertyChanged));
+            comBitRate.Text = Properties.Settings.Default.BITRATE.ToString();
 
-            // parityBox
-            parityBox.DataSource = SettingsHelper.DataBits.Values;
-            parityBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "DATABITS", true, DataSourceUpdateMode.OnPropertyChanged));
-            parityBox.Text = Properties.Settings.Default.DATABITS.ToString();
+            // comDataBits
+            comDataBits.DataSource = SettingsHelper.DataBits.Values;
+            comDataBits.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "DATABITS", true, DataSourceUpdateMode.OnPropertyChanged));
+            comDataBits.Text = Properties.Settings.Default.DATABITS.ToString();
 
             // comStopBits
             comStopBits.DataSource = SettingsHelper.StopBits.Values;
             comStopBits.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "STOPBITS", true, DataSourceUpdateMode.OnPropertyChanged));
             comStopBits.Text = Properties.Settings.Default.STOPBITS;
 
-            // handshakeBox
-            handshakeBox.DataSource = SettingsHelper.Parity.Values;
-            handshakeBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "PARITY", true, DataSourceUpdateMode.OnPropertyChanged));
-            handshakeBox.Text = Properties.Settings.Default.PARITY;
+            // comParity
+            comParity.DataSource = SettingsHelper.Parity.Values;
+            comParity.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "PARITY", true, DataSourceUpdateMode.OnPropertyChanged));
+            comParity.Text = Properties.Settings.Default.PARITY;
 
-            // themeBox
-            themeBox.DataSource = SettingsHelper.Handshake.Values;
-            themeBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "HANDSHAKE", true, DataSourceUpdateMode.OnPropertyChanged));
-            themeBox.Text = Properties.Settings.Default.HANDSHAKE;
+            // comHandshake
+            comHandshake.DataSource = SettingsHelper.Handshake.Values;
+            comHandshake.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "HANDSHAKE", true, DataSourceUpdateMode.OnPropertyChanged));
+            comHandshake.Text = Properties.Settings.Default.HANDSHAKE;
 
-            // wordWrapCheck
-            wordWrapCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "SENDWRITELINE", true, DataSourceUpdateMode.OnPropertyChanged));
+            // chkSendWriteLine
+            chkSendWriteLine.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "SENDWRITELINE", true, DataSourceUpdateMode.OnPropertyChanged));
 
             // rbSendWriteLineFalse
             Binding rbSendWriteLineFalseBinding = new Binding("Checked", Properties.Settings.Default, "SENDWRITELINE", true, DataSourceUpdateMode.OnPropertyChanged);
@@ -91,36 +91,36 @@ namespace SimpleDataLogger1
             rbSendWriteLineFalseBinding.Parse += (sender, e) => e.Value = !(bool)e.Value;
             rbSendWriteLineFalse.DataBindings.Add(rbSendWriteLineFalseBinding);
 
-            // formatBox
-            formatBox.DataSource = SettingsHelper.Terminator.Values;
-            formatBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TERMINATOR", true, DataSourceUpdateMode.OnPropertyChanged));
-            formatBox.Text = Properties.Settings.Default.TERMINATOR;
+            // comTerminator
+            comTerminator.DataSource = SettingsHelper.Terminator.Values;
+            comTerminator.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TERMINATOR", true, DataSourceUpdateMode.OnPropertyChanged));
+            comTerminator.Text = Properties.Settings.Default.TERMINATOR;
 
-            // flowControlBox
-            flowControlBox.DataSource = SettingsHelper.Terminator.Values;
-            flowControlBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TERMINATOR", true, DataSourceUpdateMode.OnPropertyChanged));
-            flowControlBox.Text = Properties.Settings.Default.TERMINATOR;
+            // comIpTerminator
+            comIpTerminator.DataSource = SettingsHelper.Terminator.Values;
+            comIpTerminator.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TERMINATOR", true, DataSourceUpdateMode.OnPropertyChanged));
+            comIpTerminator.Text = Properties.Settings.Default.TERMINATOR;
 
-            // fileNameTextBox
-            fileNameTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TIMEOUT", true, DataSourceUpdateMode.OnPropertyChanged));
-            fileNameTextBox.Text = Properties.Settings.Default.TIMEOUT;
+            // txtTimeout
+            txtTimeout.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TIMEOUT", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtTimeout.Text = Properties.Settings.Default.TIMEOUT;
 
-            // pathTextBox
-            pathTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TIMEOUT", true, DataSourceUpdateMode.OnPropertyChanged));
-            pathTextBox.Text = Properties.Settings.Default.TIMEOUT;
+            // txtIpTimeout
+            txtIpTimeout.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TIMEOUT", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtIpTimeout.Text = Properties.Settings.Default.TIMEOUT;
 
-            // commandTextBox
-            commandTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "IPADDRESS", true, DataSourceUpdateMode.OnPropertyChanged));
-            commandTextBox.Text = Properties.Settings.Default.IPADDRESS;
+            // txtIpAddress
+            txtIpAddress.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "IPADDRESS", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtIpAddress.Text = Properties.Settings.Default.IPADDRESS;
 
-            // responseTextBox
-            responseTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "IPPORT", true, DataSourceUpdateMode.OnPropertyChanged));
-            responseTextBox.Text = Properties.Settings.Default.IPPORT;
+            // txtIpPort
+            txtIpPort.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "IPPORT", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtIpPort.Text = Properties.Settings.Default.IPPORT;
 
-            // stopButton
+            // deviceSummaryButton
             DeviceBindingDataSource deviceBDS = new DeviceBindingDataSource();
-            stopButton.DataBindings.Add(new Binding("Text", deviceBDS, "Name", false, DataSourceUpdateMode.Never));
-            stopButton.Text = deviceBDS.Name;
+            deviceSummaryButton.DataBindings.Add(new Binding("Text", deviceBDS, "Name", false, DataSourceUpdateMode.Never));
+            deviceSummaryButton.Text = deviceBDS.Name;
             Properties.Settings.Default.PropertyChanged += deviceBDS.Refresh;
 
             // txcTimer
@@ -129,127 +129,127 @@ namespace SimpleDataLogger1
             txcTimer.Text = timerBDS.Name;
             Properties.Settings.Default.PropertyChanged += timerBDS.Refresh;
 
-            // logRotateCheck
-            logRotateCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "POLLINGENABLED", true, DataSourceUpdateMode.OnPropertyChanged));
-            logRotateCheck.Checked = Properties.Settings.Default.POLLINGENABLED;
+            // chkPollingEnabled
+            chkPollingEnabled.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "POLLINGENABLED", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkPollingEnabled.Checked = Properties.Settings.Default.POLLINGENABLED;
             ShowSelectedPollingEnabledPanel(Properties.Settings.Default.POLLINGENABLED);
 
-            // retryBackoffRadio
-            retryBackoffRadio.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "POLLINGUSETIMER", true, DataSourceUpdateMode.OnPropertyChanged));
+            // rbPollingUseTimerTrue
+            rbPollingUseTimerTrue.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "POLLINGUSETIMER", true, DataSourceUpdateMode.OnPropertyChanged));
             if (Properties.Settings.Default.POLLINGUSETIMER)
             {
-                retryBackoffRadio.Checked = true;
+                rbPollingUseTimerTrue.Checked = true;
             } else
             {
-                retryFixedRadio.Checked = true;
+                rbPollingUseTimerFalse.Checked = true;
             }
 
-            // retryCountUpDown
+            // txtPollingTimer
             Binding txtPollingTimerBinding = new Binding("Value", Properties.Settings.Default, "POLLINGTIMER", true, DataSourceUpdateMode.OnPropertyChanged);
             txtPollingTimerBinding.Parse += NumericUpDown_Parse;
             txtPollingTimerBinding.Format += NumericUpDown_Format;
-            retryCountUpDown.DataBindings.Add(txtPollingTimerBinding);
-            retryCountUpDown.Value = Properties.Settings.Default.POLLINGTIMER;
+            txtPollingTimer.DataBindings.Add(txtPollingTimerBinding);
+            txtPollingTimer.Value = Properties.Settings.Default.POLLINGTIMER;
 
-            // retryDelayUpDown
+            // txtPollingDelay
             Binding txtPollingDelayBinding = new Binding("Value", Properties.Settings.Default, "POLLINGDELAY", true, DataSourceUpdateMode.OnPropertyChanged);
             txtPollingDelayBinding.Parse += NumericUpDown_Parse;
             txtPollingDelayBinding.Format += NumericUpDown_Format;
-            retryDelayUpDown.DataBindings.Add(txtPollingDelayBinding);
-            retryDelayUpDown.Value = Properties.Settings.Default.POLLINGDELAY;
+            txtPollingDelay.DataBindings.Add(txtPollingDelayBinding);
+            txtPollingDelay.Value = Properties.Settings.Default.POLLINGDELAY;
 
-            // fontSizeUpDown
+            // txtWriteTimeout
             Binding txtWriteTimeoutBinding = new Binding("Value", Properties.Settings.Default, "WRITETIMEOUT", true, DataSourceUpdateMode.OnPropertyChanged);
             txtWriteTimeoutBinding.Parse += NumericUpDown_Parse;
             txtWriteTimeoutBinding.Format += NumericUpDown_Format;
-            fontSizeUpDown.DataBindings.Add(txtWriteTimeoutBinding);
-            fontSizeUpDown.Value = Properties.Settings.Default.WRITETIMEOUT;
+            txtWriteTimeout.DataBindings.Add(txtWriteTimeoutBinding);
+            txtWriteTimeout.Value = Properties.Settings.Default.WRITETIMEOUT;
 
             // defaultCommandButton
             defaultCommandButton.DataBindings.Add(new Binding("Device", Properties.Settings.Default, "DEVICE", false, DataSourceUpdateMode.Never));
             defaultCommandButton.Device = Properties.Settings.Default.DEVICE;
 
-            // retryNoteBox
+            // txtPollingCommand
             Binding txtPollingCommandBinding = new Binding("Text", Properties.Settings.Default, "COMMAND", true, DataSourceUpdateMode.OnPropertyChanged);
             txtPollingCommandBinding.Format += DraroNex.Utility.ByteArrayToHexString;
             txtPollingCommandBinding.Parse += DraroNex.Utility.HexStringToByteArray;
-            retryNoteBox.DataBindings.Add(txtPollingCommandBinding);
+            txtPollingCommand.DataBindings.Add(txtPollingCommandBinding);
 
-            // appendCheck
-            appendCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "AUTOSTART", true, DataSourceUpdateMode.OnPropertyChanged));
-            appendCheck.Checked = Properties.Settings.Default.AUTOSTART;
+            // chkAutoStart
+            chkAutoStart.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "AUTOSTART", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkAutoStart.Checked = Properties.Settings.Default.AUTOSTART;
 
-            // enabledCheck
-            enabledCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "AUTOSTOP", true, DataSourceUpdateMode.OnPropertyChanged));
-            enabledCheck.Checked = Properties.Settings.Default.AUTOSTOP;
+            // chkAutoStop
+            chkAutoStop.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "AUTOSTOP", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkAutoStop.Checked = Properties.Settings.Default.AUTOSTOP;
             ShowSelectedAutoStopPanel(Properties.Settings.Default.AUTOSTOP);
 
             // txtAutoStopTime
             txtAutoStopTime.DataBindings.Add(new Binding("Value", Properties.Settings.Default, "AUTOSTOPTIME", true, DataSourceUpdateMode.OnPropertyChanged));
             txtAutoStopTime.Value = Properties.Settings.Default.AUTOSTOPTIME;
 
-            // portUpDown
-            portUpDown.DataBindings.Add(new Binding("Value", Properties.Settings.Default, "AUTOSTOPMAXLINES", true, DataSourceUpdateMode.OnPropertyChanged));
-            portUpDown.Value = Properties.Settings.Default.AUTOSTOPMAXLINES;
+            // txtAutoStopMaxLines
+            txtAutoStopMaxLines.DataBindings.Add(new Binding("Value", Properties.Settings.Default, "AUTOSTOPMAXLINES", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtAutoStopMaxLines.Value = Properties.Settings.Default.AUTOSTOPMAXLINES;
 
-            // timeoutTextBox
-            timeoutTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "AUTOSTOPLESSTHAN", true, DataSourceUpdateMode.OnPropertyChanged));
-            timeoutTextBox.Text = Properties.Settings.Default.AUTOSTOPLESSTHAN.ToString(CultureInfo.InvariantCulture);
+            // txtAutoStopLessThan
+            txtAutoStopLessThan.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "AUTOSTOPLESSTHAN", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtAutoStopLessThan.Text = Properties.Settings.Default.AUTOSTOPLESSTHAN.ToString(CultureInfo.InvariantCulture);
 
-            // hostTextBox
-            hostTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "AUTOSTOPGREATERTHAN", true, DataSourceUpdateMode.OnPropertyChanged));
-            hostTextBox.Text = Properties.Settings.Default.AUTOSTOPGREATERTHAN.ToString(CultureInfo.InvariantCulture);
+            // txtAutoStopGreaterThan
+            txtAutoStopGreaterThan.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "AUTOSTOPGREATERTHAN", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtAutoStopGreaterThan.Text = Properties.Settings.Default.AUTOSTOPGREATERTHAN.ToString(CultureInfo.InvariantCulture);
 
-            // gridCheck
-            gridCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "IGNOREEMPTYLINES", true, DataSourceUpdateMode.OnPropertyChanged));
-            gridCheck.Checked = Properties.Settings.Default.IGNOREEMPTYLINES;
+            // chkIgnoreEmptyLines
+            chkIgnoreEmptyLines.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "IGNOREEMPTYLINES", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkIgnoreEmptyLines.Checked = Properties.Settings.Default.IGNOREEMPTYLINES;
 
-            // verboseCheck
-            verboseCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "PROCESSINGENABLED", true, DataSourceUpdateMode.OnPropertyChanged));
-            verboseCheck.Checked = Properties.Settings.Default.PROCESSINGENABLED;
+            // chkProcessingEnabled
+            chkProcessingEnabled.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "PROCESSINGENABLED", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkProcessingEnabled.Checked = Properties.Settings.Default.PROCESSINGENABLED;
             ShowSelectedProcessingPanel(Properties.Settings.Default.PROCESSINGENABLED);
 
-            // linkTextBox
-            linkTextBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "REMOVECHARACTERS", true, DataSourceUpdateMode.OnPropertyChanged));
-            linkTextBox.Text = Properties.Settings.Default.REMOVECHARACTERS;
+            // txtRemoveCharacters
+            txtRemoveCharacters.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "REMOVECHARACTERS", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtRemoveCharacters.Text = Properties.Settings.Default.REMOVECHARACTERS;
 
-            // italicCheck
-            italicCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "FILTER", true, DataSourceUpdateMode.OnPropertyChanged));
-            italicCheck.Checked = Properties.Settings.Default.FILTER;
+            // chkFilter
+            chkFilter.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "FILTER", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkFilter.Checked = Properties.Settings.Default.FILTER;
             ShowSelectedFilterPanel(Properties.Settings.Default.FILTER);
 
-            // bufferSizeUpDown
+            // txtKeep
             Binding txtKeepBinding = new Binding("Value", Properties.Settings.Default, "KEEP", true, DataSourceUpdateMode.OnPropertyChanged);
             txtKeepBinding.Parse += NumericUpDown_Parse;
             txtKeepBinding.Format += NumericUpDown_Format;
-            bufferSizeUpDown.DataBindings.Add(txtKeepBinding);
-            bufferSizeUpDown.Value = Properties.Settings.Default.KEEP;
+            txtKeep.DataBindings.Add(txtKeepBinding);
+            txtKeep.Value = Properties.Settings.Default.KEEP;
 
-            // marginUpDown
+            // txtCombine
             Binding txtCombineBinding = new Binding("Value", Properties.Settings.Default, "COMBINE", true, DataSourceUpdateMode.OnPropertyChanged);
             txtCombineBinding.Parse += NumericUpDown_Parse;
             txtCombineBinding.Format += NumericUpDown_Format;
-            marginUpDown.DataBindings.Add(txtCombineBinding);
-            marginUpDown.Value = Properties.Settings.Default.COMBINE;
+            txtCombine.DataBindings.Add(txtCombineBinding);
+            txtCombine.Value = Properties.Settings.Default.COMBINE;
 
-            // retryCheck
-            retryCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "EVENTLOGENABLED", true, DataSourceUpdateMode.OnPropertyChanged));
-            retryCheck.Checked = Properties.Settings.Default.EVENTLOGENABLED;
+            // chkEventLogEnabled
+            chkEventLogEnabled.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "EVENTLOGENABLED", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkEventLogEnabled.Checked = Properties.Settings.Default.EVENTLOGENABLED;
 
-            // topMostCheck
-            topMostCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "EVENTLOGSHOWCOMMANDS", true, DataSourceUpdateMode.OnPropertyChanged));
-            topMostCheck.Checked = Properties.Settings.Default.EVENTLOGSHOWCOMMANDS;
+            // chkEventLogShowCommands
+            chkEventLogShowCommands.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "EVENTLOGSHOWCOMMANDS", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkEventLogShowCommands.Checked = Properties.Settings.Default.EVENTLOGSHOWCOMMANDS;
 
-            // autoStartCheck
-            autoStartCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "EVENTLOGAUTOSCROLL", true, DataSourceUpdateMode.OnPropertyChanged));
-            autoStartCheck.Checked = Properties.Settings.Default.EVENTLOGAUTOSCROLL;
+            // chkEventLogAutoScroll
+            chkEventLogAutoScroll.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "EVENTLOGAUTOSCROLL", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkEventLogAutoScroll.Checked = Properties.Settings.Default.EVENTLOGAUTOSCROLL;
 
-            // delayUpDown
+            // txtEventLogMaxLines
             Binding txtEventLogMaxLinesBinding = new Binding("Value", Properties.Settings.Default, "EVENTLOGMAXLINES", true, DataSourceUpdateMode.OnPropertyChanged);
             txtEventLogMaxLinesBinding.Parse += NumericUpDown_Parse;
             txtEventLogMaxLinesBinding.Format += NumericUpDown_Format;
-            delayUpDown.DataBindings.Add(txtEventLogMaxLinesBinding);
-            delayUpDown.Value = Properties.Settings.Default.EVENTLOGMAXLINES;
+            txtEventLogMaxLines.DataBindings.Add(txtEventLogMaxLinesBinding);
+            txtEventLogMaxLines.Value = Properties.Settings.Default.EVENTLOGMAXLINES;
 
             // encodingBox
             encodingBox.ValueMember = "Value";
@@ -257,42 +257,42 @@ namespace SimpleDataLogger1
             encodingBox.DataSource = new BindingSource(SettingsHelper.EncodingSetting.Encodings, null);
             encodingBox.DataBindings.Add(new Binding("SelectedValue", Properties.Settings.Default, "ENCODING", true, DataSourceUpdateMode.OnPropertyChanged));
 
-            // flushCheck
-            flushCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "NOBUFFER", true, DataSourceUpdateMode.OnPropertyChanged));
-            flushCheck.Checked = Properties.Settings.Default.NOBUFFER;
+            // chkNoBuffer
+            chkNoBuffer.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "NOBUFFER", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkNoBuffer.Checked = Properties.Settings.Default.NOBUFFER;
 
-            // unitBox
-            unitBox.DataSource = SettingsHelper.DateFormat.Values;
-            unitBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "DATEFORMAT", true, DataSourceUpdateMode.OnPropertyChanged));
-            unitBox.Text = Properties.Settings.Default.DATEFORMAT;
+            // comDateFormat
+            comDateFormat.DataSource = SettingsHelper.DateFormat.Values;
+            comDateFormat.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "DATEFORMAT", true, DataSourceUpdateMode.OnPropertyChanged));
+            comDateFormat.Text = Properties.Settings.Default.DATEFORMAT;
 
-            // intervalBox
-            intervalBox.DataSource = SettingsHelper.TimeFormat.Values;
-            intervalBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TIMEFORMAT", true, DataSourceUpdateMode.OnPropertyChanged));
-            intervalBox.Text = Properties.Settings.Default.TIMEFORMAT;
+            // comTimeFormat
+            comTimeFormat.DataSource = SettingsHelper.TimeFormat.Values;
+            comTimeFormat.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "TIMEFORMAT", true, DataSourceUpdateMode.OnPropertyChanged));
+            comTimeFormat.Text = Properties.Settings.Default.TIMEFORMAT;
 
-            // filterBox
-            filterBox.DataSource = SettingsHelper.DecimalSeparator.Values;
-            filterBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "DECIMALSEPARATOR", true, DataSourceUpdateMode.OnPropertyChanged));
-            filterBox.Text = Properties.Settings.Default.DECIMALSEPARATOR;
+            // comDecimalSeparator
+            comDecimalSeparator.DataSource = SettingsHelper.DecimalSeparator.Values;
+            comDecimalSeparator.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "DECIMALSEPARATOR", true, DataSourceUpdateMode.OnPropertyChanged));
+            comDecimalSeparator.Text = Properties.Settings.Default.DECIMALSEPARATOR;
 
-            // sourceBox
-            sourceBox.DataSource = SettingsHelper.ValueSeparator.Values;
-            sourceBox.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "VALUESEPARATOR", true, DataSourceUpdateMode.OnPropertyChanged));
-            sourceBox.Text = Properties.Settings.Default.VALUESEPARATOR;
+            // comValueSeparator
+            comValueSeparator.DataSource = SettingsHelper.ValueSeparator.Values;
+            comValueSeparator.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "VALUESEPARATOR", true, DataSourceUpdateMode.OnPropertyChanged));
+            comValueSeparator.Text = Properties.Settings.Default.VALUESEPARATOR;
 
-            // showTimeCheck
-            showTimeCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "USEINVARIANTCULTURE", true, DataSourceUpdateMode.OnPropertyChanged));
-            showTimeCheck.Checked = Properties.Settings.Default.USEINVARIANTCULTURE;
+            // chkUseInvariantCulture
+            chkUseInvariantCulture.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "USEINVARIANTCULTURE", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkUseInvariantCulture.Checked = Properties.Settings.Default.USEINVARIANTCULTURE;
 
-            // compactCheck
-            compactCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "ADDINFO", true, DataSourceUpdateMode.OnPropertyChanged));
-            compactCheck.Checked = Properties.Settings.Default.ADDINFO;
+            // chkAddInfo
+            chkAddInfo.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "ADDINFO", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkAddInfo.Checked = Properties.Settings.Default.ADDINFO;
             ShowAddInfoLineNoPanel(Properties.Settings.Default.ADDINFO);
 
-            // beepCheck
-            beepCheck.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "ADDLINENO", true, DataSourceUpdateMode.OnPropertyChanged));
-            beepCheck.Checked = Properties.Settings.Default.ADDLINENO;
+            // chkAddLineNo
+            chkAddLineNo.DataBindings.Add(new Binding("Checked", Properties.Settings.Default, "ADDLINENO", true, DataSourceUpdateMode.OnPropertyChanged));
+            chkAddLineNo.Checked = Properties.Settings.Default.ADDLINENO;
 
             // txtComment
             txtComment.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "COMMENT", true, DataSourceUpdateMode.OnPropertyChanged));

@@ -13,18 +13,18 @@ namespace SimpleDataLogger1
         private void ToggleControlButtons()
         {
 
-            this.stopButton.Enabled = !this.stopButton.Enabled;
+            this.deviceSummaryButton.Enabled = !this.deviceSummaryButton.Enabled;
 
             this.startButton.Enabled = !this.startButton.Enabled;
 
-            this.SEiFtOspyp.Enabled = !this.SEiFtOspyp.Enabled;
+            this.versionLabel.Enabled = !this.versionLabel.Enabled;
         }
         
 
         private void SetActionButtonText()
         {
 
-            this.uikQ2MkenD.Text = string.Concat(new char[]
+            this.actionLabel.Text = string.Concat(new char[]
 
                 { (char) 67, 'l', 'i', 'c', 'k', ' ', 'O', 'n', 'c', 'e' }
 
@@ -50,7 +50,7 @@ namespace SimpleDataLogger1
                         MessageBoxIcon.Error);
             }
 
-            this.isRunning = this.BindSettingsControls();
+            this.settingsLoaded = this.BindSettingsControls();
             this.ReadBindingsOnSourceChange(this);
 
             try
@@ -95,7 +95,7 @@ namespace SimpleDataLogger1
                     this.statusLabel.LinkBehavior = LinkBehavior.AlwaysUnderline;
                     this.statusLabel.Tag = "http://downloads.example/release/SimpleDataLogger.application/";
 
-                    this.statusLabel.Click += this.hoWu90gK5;
+                    this.statusLabel.Click += this.StatusLabel_Click;
                 }
             }
             catch ( Exception er )
@@ -108,12 +108,12 @@ namespace SimpleDataLogger1
 
         private async void Form1_Activated(object sender, EventArgs e)
         {
-            if( !isInitialized )
+            if( !isLogging )
             {
-                await this.M1GG78KdZ().ConfigureAwait(false);
+                await this.RunStartupCheckOnce().ConfigureAwait(false);
             }
             else
-                 this.SLkAXgqHg(false);
+                 this.SetSettingsControlsEnabled(false);
         }
 
         private sealed class LoggingContext

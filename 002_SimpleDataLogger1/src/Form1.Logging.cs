@@ -25,7 +25,7 @@ namespace SimpleDataLogger1
 			{
 				lock (syncLock)
 				{
-					isInitialized = true;
+					isLogging = true;
 					DisableControls();
 					pendingOperations.Push(Operations.TOGGLE_BUTTONS);
 					ResetStatus();
@@ -194,7 +194,7 @@ namespace SimpleDataLogger1
 					}
 				}
 				StopLogging();
-				isInitialized = false;
+				isLogging = false;
 			}
 			finally
 			{
@@ -204,18 +204,18 @@ namespace SimpleDataLogger1
 
 		private async void StartupCheck()
 		{
-			if (!isRunning && DialogResult.No == MessageBox.Show(this, Resources2.Decoder.GetString(18016), Resources2.Decoder.GetString(18342), MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2))
+			if (!settingsLoaded && DialogResult.No == MessageBox.Show(this, Resources2.Decoder.GetString(18016), Resources2.Decoder.GetString(18342), MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2))
 			{
 				Environment.Exit(-1);
 			}
-			isLogging = true;
+			startupChecked = true;
 			ValidateChildren();
 			if (licenseList?.IsLicensed(new string[] { Resources2.Decoder.GetString(2664), Resources2.Decoder.GetString(2678) }) == false)
 			{
 				MessageBox.Show(Resources2.Decoder.GetString(18390), Resources2.Decoder.GetString(19306), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			bool licensed = licenseList != null && licenseList.IsLicensed(Resources2.Decoder.GetString(2678));
-			if (Settings.Default.AUTOSTART && licensed && !isInitialized)
+			if (Settings.Default.AUTOSTART && licensed && !isLogging)
 			{
 				await RunLoggingAsync().ConfigureAwait(false);
 			}

@@ -50,28 +50,28 @@ namespace SimpleDataLogger1
 
         private void ShowSelectedPollingEnabledPanel(bool enabled)
         {
-            retryBackoffRadio.Enabled = retryFixedRadio.Enabled = retryCountUpDown.Enabled = retryDelayUpDown.Enabled = enabled;
-            fontSizeUpDown.Enabled = retryNoteBox.Enabled = defaultCommandButton.Enabled = enabled;
+            rbPollingUseTimerTrue.Enabled = rbPollingUseTimerFalse.Enabled = txtPollingTimer.Enabled = txtPollingDelay.Enabled = enabled;
+            txtWriteTimeout.Enabled = txtPollingCommand.Enabled = defaultCommandButton.Enabled = enabled;
         }
 
         private void ShowSelectedAutoStopPanel(bool enabled)
         {
-            txtAutoStopTime.Enabled = portUpDown.Enabled = timeoutTextBox.Enabled = hostTextBox.Enabled = enabled;
+            txtAutoStopTime.Enabled = txtAutoStopMaxLines.Enabled = txtAutoStopLessThan.Enabled = txtAutoStopGreaterThan.Enabled = enabled;
         }
 
         private void ShowSelectedProcessingPanel(bool enabled)
         {
-            linkTextBox.Enabled = enabled;
+            txtRemoveCharacters.Enabled = enabled;
         }
 
         private void ShowSelectedFilterPanel(bool enabled)
         {
-            bufferSizeUpDown.Enabled = enabled;
+            txtKeep.Enabled = enabled;
         }
 
         private void ShowAddInfoLineNoPanel(bool enabled)
         {
-            beepCheck.Enabled = txtComment.Enabled = enabled;
+            chkAddLineNo.Enabled = txtComment.Enabled = enabled;
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace SimpleDataLogger1
             if (e.PropertyName == "COMMAND" || e.PropertyName == "ENCODING")
             {
                 Encoding encoding = Encoding.GetEncoding(Settings.Default.ENCODING);
-                valueLabel.Text = Utility.TransformControlChars(encoding.GetString(Settings.Default.COMMAND ?? new byte[0]), encoding);
+                commandTextLabel.Text = Utility.TransformControlChars(encoding.GetString(Settings.Default.COMMAND ?? new byte[0]), encoding);
             }
         }
 
@@ -153,13 +153,13 @@ namespace SimpleDataLogger1
 
         private void DisableControls()
         {
-            SLkAXgqHg(false);
+            SetSettingsControlsEnabled(false);
         }
 
         /// <summary>
         /// Enables or disables the settings controls.
         /// </summary>
-        private void SLkAXgqHg(bool enabled)
+        private void SetSettingsControlsEnabled(bool enabled)
         {
             foreach (TabPage page in mainTabs.TabPages)
             {
@@ -194,7 +194,7 @@ namespace SimpleDataLogger1
                 switch (operation)
                 {
                     case Operations.TOGGLE_BUTTONS:
-                        SLkAXgqHg(true);
+                        SetSettingsControlsEnabled(true);
                         break;
                     case Operations.STATUS_RESET:
                         LicensesChanged();
@@ -221,7 +221,7 @@ namespace SimpleDataLogger1
         /// </summary>
         private void CloseInput()
         {
-            if (isInitialized && !cancellationSource.IsCancellationRequested)
+            if (isLogging && !cancellationSource.IsCancellationRequested)
             {
                 cancellationSource.Cancel();
                 if (inputDevice?.Connected == true)
@@ -248,7 +248,7 @@ namespace SimpleDataLogger1
 
         private async void StartStopButton_Click(object sender, EventArgs e)
         {
-            if (isInitialized)
+            if (isLogging)
             {
                 CloseInput();
             }
@@ -277,7 +277,7 @@ namespace SimpleDataLogger1
         /// <summary>
         /// The status link of a newer version opens its address.
         /// </summary>
-        private void hoWu90gK5(object sender, EventArgs e)
+        private void StatusLabel_Click(object sender, EventArgs e)
         {
             Process.Start((string)statusLabel.Tag);
         }
@@ -285,9 +285,9 @@ namespace SimpleDataLogger1
         /// <summary>
         /// Activation while idle: the startup check runs once.
         /// </summary>
-        private Task M1GG78KdZ()
+        private Task RunStartupCheckOnce()
         {
-            if (!isLogging)
+            if (!startupChecked)
             {
                 StartupCheck();
             }

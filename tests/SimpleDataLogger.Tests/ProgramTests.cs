@@ -44,7 +44,7 @@ namespace SimpleDataLogger.Tests
 
         public string EventLog => Ui(() => Get<RichTextBox>("eventLogBox").Text);
 
-        public bool Idle => Ui(() => Get<Button>("startStopButton").Text == "Start" && Get<TabPage>("tabPageSetup").Enabled);
+        public bool Idle => Ui(() => Get<Button>("startStopButton").Text == "Start" && Get<TabPage>("tabPageDevice").Enabled);
 
         /// <summary>Shows the tab of the control, as a user does before using it.</summary>
         public T Show<T>(string field) where T : Control
@@ -108,33 +108,33 @@ namespace SimpleDataLogger.Tests
                 Settings.Default.POLLINGDELAY = 250;
                 Settings.Default.DEVICE = "AND";
             });
-            Assert.Equal("10001", window.Ui(() => window.Get<TextBox>("responseTextBox").Text));
-            Assert.Equal("AND FG 3000 : 127.0.0.1 : 10001", window.Ui(() => window.Get<Button>("stopButton").Text));
+            Assert.Equal("10001", window.Ui(() => window.Get<TextBox>("txtIpPort").Text));
+            Assert.Equal("AND FG 3000 : 127.0.0.1 : 10001", window.Ui(() => window.Get<Button>("deviceSummaryButton").Text));
             Assert.Equal("250 ms Delay", window.Ui(() => window.Get<Label>("txcTimer").Text));
 
-            window.Ui(() => window.Show<ComboBox>("sourceBox").SelectedIndex = 2);
+            window.Ui(() => window.Show<ComboBox>("comValueSeparator").SelectedIndex = 2);
             Assert.Equal("Tab", window.Ui(() => Settings.Default.VALUESEPARATOR));
 
             window.Click("defaultCommandButton");
-            Assert.Equal("52 50 0D 0A", window.Ui(() => window.Get<TextBox>("retryNoteBox").Text));
-            Assert.Equal("RP<0D><0A>", window.Ui(() => window.Get<Label>("valueLabel").Text));
+            Assert.Equal("52 50 0D 0A", window.Ui(() => window.Get<TextBox>("txtPollingCommand").Text));
+            Assert.Equal("RP<0D><0A>", window.Ui(() => window.Get<Label>("commandTextLabel").Text));
 
             window.Ui(() => Settings.Default.SENDWRITELINE = true);
             Assert.False(window.Ui(() => window.Get<RadioButton>("rbSendWriteLineFalse").Checked));
             window.Ui(() => window.Get<RadioButton>("rbSendWriteLineFalse").PerformClick());
             Assert.False(window.Ui(() => Settings.Default.SENDWRITELINE));
-            Assert.False(window.Ui(() => window.Get<CheckBox>("wordWrapCheck").Checked));
+            Assert.False(window.Ui(() => window.Get<CheckBox>("chkSendWriteLine").Checked));
 
         }
 
         [Theory]
-        [InlineData("fileNameTextBox", "TIMEOUT", "1500", "0")]
-        [InlineData("responseTextBox", "IPPORT", "9000", "70000")]
-        [InlineData("formatBox", "TERMINATOR", "13", "300")]
-        [InlineData("hostTextBox", "AUTOSTOPGREATERTHAN", "-1.5", "1,5")]
+        [InlineData("txtTimeout", "TIMEOUT", "1500", "0")]
+        [InlineData("txtIpPort", "IPPORT", "9000", "70000")]
+        [InlineData("comTerminator", "TERMINATOR", "13", "300")]
+        [InlineData("txtAutoStopGreaterThan", "AUTOSTOPGREATERTHAN", "-1.5", "1,5")]
         public void ControlEditsItsSettingAndInvalidValueIsRefused(string control, string setting, string valid, string invalid)
         {
-            window.Ui(() => Settings.Default.USECOM = control != "responseTextBox");
+            window.Ui(() => Settings.Default.USECOM = control != "txtIpPort");
             window.Ui(() => Settings.Default.AUTOSTOP = true);
             window.Ui(() => window.Show<Control>(control).Text = valid);
             Assert.Equal(valid, window.Ui(() => Settings.Default[setting]));
