@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace DraroNex
@@ -27,13 +26,12 @@ namespace DraroNex
 
         public override async Task ComplexReadWriteLoop()
         {
-            bool flag1 = true;
-            var sb = new StringBuilder();
+            bool sendCommand = true;
 
             // infinite loop, until error or stopped manually
             while (!Cts.IsCancellationRequested)
             {
-                if (PollingEnabled & !PollingUseTimer && flag1)
+                if (PollingEnabled & !PollingUseTimer && sendCommand)
                 {
                     await Task.Delay(PollingDelay)
                               .ConfigureAwait(continueOnCapturedContext: false);
@@ -46,7 +44,7 @@ namespace DraroNex
                                          State.DisplayCommand,
                                          false)));
                 }
-                flag1 = false;
+                sendCommand = false;
                 Line line =
                     await Input.ReadLineAsync()
                                .ConfigureAwait(continueOnCapturedContext: false);
@@ -54,25 +52,25 @@ namespace DraroNex
                     await Task.Run(
                                   () => Utility.MatchFirst(line.Data, Rx))
                               .ConfigureAwait(continueOnCapturedContext: false);
-                string s = filtered;
+                string formatted = filtered;
 
                 if (filtered.Length > 0)
                 {
                     if (RemoveCharacters)
-                        s = await Task.Run(
+                        formatted = await Task.Run(
                                           () => Processor.RemoveCharacters(filtered,
                                                                            CharsToRemove))
                                       .ConfigureAwait(continueOnCapturedContext: false);
 
                     if (FormatData)
-                        s = await Task.Run(
+                        formatted = await Task.Run(
                                           () =>
                                           NumberFormatter
-                                             .Format(capturedString: s, useComma: UseComma,
+                                             .Format(capturedString: formatted, useComma: UseComma,
                                                      numberStyles: NumberStyles.Number))
                                       .ConfigureAwait(continueOnCapturedContext: false);
 
-                    if (NumberComparator.IsOutOfBounds(numberString: s, usesComma: UseComma,
+                    if (NumberComparator.IsOutOfBounds(numberString: formatted, usesComma: UseComma,
                                                        lower: LessThan,
                                                        upper: GreaterThan)
                      ) Cts.Cancel();
@@ -86,14 +84,12 @@ namespace DraroNex
                     Progress.Report(new ProgressReport(line, filtered));
                 if (string.IsNullOrWhiteSpace(line.Data) && IgnoreEmptyLines)
                     continue;
-                flag1 = true;
+                sendCommand = true;
 
-                sb.Append(s);
                 await Output.OutputAsync(new Line(line.DateTime,
-                                                  sb.ToString(),
+                                                  formatted,
                                                   true))
                             .ConfigureAwait(continueOnCapturedContext: false);
-                sb.Clear();
             }
 
             if (Cts.IsCancellationRequested)

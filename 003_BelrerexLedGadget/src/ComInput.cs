@@ -67,8 +67,8 @@ namespace DraroNex
         /// <param name="bitRate">Port bit rate.</param>
         /// <param name="parity">Port parity state.</param>
         /// <param name="dataBits">Number of bits in data.</param>
-        /// <param name="stopBits">Limber number of stop bits.</param>
-        /// <param name="handshake">Limber handshake value.</param>
+        /// <param name="stopBits">Number of stop bits.</param>
+        /// <param name="handshake">Handshake value.</param>
         /// <param name="dtrEnable">Usually not true.</param>
         /// <param name="rtsEnable">Can only be true with no handshake or RTS handshake.</param>
         /// <param name="writeTimeout">In milliseconds or negative for infinite.</param>
@@ -122,7 +122,7 @@ namespace DraroNex
                 StopBits == StopBits.One ? "N" : StopBits.ToString().ToLower() + " stop bits") +
                 "parity:" + Parity.ToString().ToLower() + ", handshake:" + Handshake.ToString().ToLower() + ", terminator:" +
                 (Terminator >= 0 ? Terminator.ToString() : "none") + ", read timeout:" +
-                (ReadTimeout == -1 ? "none" : ReadTimeout.ToString() + " ms") + ", dtr:" +
+                (ReadTimeout == InfiniteTimeout ? "none" : ReadTimeout.ToString() + " ms") + ", dtr:" +
                 (DtrEnable ? "true" : "false") + ", dsr:" + (DsrHolding ? "true" : "false") +
                 ", rts:" + rtsEnable + ", CTS:" + (CtsHolding ? "true" : "false") + ".";
         }

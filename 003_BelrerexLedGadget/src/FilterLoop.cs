@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace DraroNex
@@ -29,13 +28,12 @@ namespace DraroNex
 
         public override async Task ComplexReadWriteLoop()
         {
-            bool flag1 = true;
-            var sb = new StringBuilder();
+            bool sendCommand = true;
 
             // infinite loop, until error or stopped manually
             while (!Cts.IsCancellationRequested)
             {
-                if (PollingEnabled & !PollingUseTimer && flag1)
+                if (PollingEnabled & !PollingUseTimer && sendCommand)
                 {
                     await Task.Delay(PollingDelay)
                               .ConfigureAwait(continueOnCapturedContext: false);
@@ -49,7 +47,7 @@ namespace DraroNex
                                          false)));
                 }
 
-                flag1 = false;
+                sendCommand = false;
                 Line line =
                     await Input.ReadLineAsync()
                                .ConfigureAwait(continueOnCapturedContext: false);
@@ -57,24 +55,24 @@ namespace DraroNex
                     await Task.Run(
                                   () => Utility.MatchFirst(line.Data, Rx))
                               .ConfigureAwait(continueOnCapturedContext: false);
-                string s = filtered;
+                string formatted = filtered;
                 if (filtered.Length > 0)
                 {
                     if (RemoveCharacters)
-                        s = await Task.Run(
+                        formatted = await Task.Run(
                                           () => Processor.RemoveCharacters(filtered,
                                                                            CharsToRemove))
                                       .ConfigureAwait(continueOnCapturedContext: false);
 
                     if (FormatData)
-                        s = await Task.Run(
+                        formatted = await Task.Run(
                                           () =>
                                           NumberFormatter
-                                             .Format(capturedString: s, useComma: UseComma,
+                                             .Format(capturedString: formatted, useComma: UseComma,
                                                      numberStyles: NumberStyles.Number))
                                       .ConfigureAwait(continueOnCapturedContext: false);
 
-                    if (CheckOutOfBounds && NumberComparator.IsOutOfBounds(numberString: s,
+                    if (CheckOutOfBounds && NumberComparator.IsOutOfBounds(numberString: formatted,
                             usesComma: UseComma,
                             lower: LessThan,
                             upper: GreaterThan)
@@ -91,19 +89,17 @@ namespace DraroNex
                 if (string.IsNullOrWhiteSpace(line.Data) && IgnoreEmptyLines)
                     continue;
 
-                flag1 = true;
+                sendCommand = true;
                 count++;
 
                 if (count != Keep)
                     continue;
                 count = 0;
 
-                sb.Append(s);
                 await Output.OutputAsync(new Line(line.DateTime,
-                                                  sb.ToString(),
+                                                  formatted,
                                                   true))
                             .ConfigureAwait(continueOnCapturedContext: false);
-                sb.Clear();
             }
 
             if (Cts.IsCancellationRequested)

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -58,7 +57,6 @@ namespace DraroNex
         public virtual async Task ComplexReadWriteLoop()
         {
             bool sendCommand = true;
-            var sb = new StringBuilder();
 
             while (!Cts.IsCancellationRequested)
             {
@@ -108,11 +106,7 @@ namespace DraroNex
 
                 sendCommand = true;
 
-                sb.Append(match);
-
-                await Output.OutputAsync(new Line(line.DateTime, sb.ToString(), true)).ConfigureAwait(false);
-
-                sb.Clear();
+                await Output.OutputAsync(new Line(line.DateTime, match, true)).ConfigureAwait(false);
             }
 
             if (Cts.IsCancellationRequested)

@@ -1,7 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -77,7 +76,6 @@ namespace DraroNex
         }
         public virtual async Task ComplexReadWriteLoop()
         {
-            var outputSB = new StringBuilder();
             while (!CTS.IsCancellationRequested)
             {
                 var line = await Input.ReadLineAsync().ConfigureAwait(false);
@@ -92,9 +90,7 @@ namespace DraroNex
                 {
                     continue;
                 }
-                outputSB.Append(result);
-                await Output.OutputAsync(new Line(line.DateTime, outputSB.ToString(), true)).ConfigureAwait(false);
-                outputSB.Clear();
+                await Output.OutputAsync(new Line(line.DateTime, result, true)).ConfigureAwait(false);
             }
             if (CTS.IsCancellationRequested)
             {
