@@ -37,7 +37,7 @@ namespace DraroNex
             new AdamHcb("ADAM_HCB", "ADAM HCB");
 
         public static readonly Device DENVER_INSTRUMENT =
-            new DenverInstrument01("DENVER_INSTRUMENT", "Denver Instrument");
+            new DenverInstrument("DENVER_INSTRUMENT", "Denver Instrument");
 
         public static readonly Device KERN_DE =
             new KernDe("KERN_DE", "Kern/DE");
@@ -70,10 +70,10 @@ namespace DraroNex
             new RadWag("RADWAG", "RADWAG WAA");
 
         public static readonly Device SARTORIUS =
-            new DenverInstrument01("SARTORIUS", "Sartorius (OEM)");
+            new DenverInstrument("SARTORIUS", "Sartorius (OEM)");
 
         public static readonly Device SARTORIUS_ENTRIS =
-            new DenverInstrument01("SARTORIUS_ENTRIS", "Sartorius (Entris)");
+            new DenverInstrument("SARTORIUS_ENTRIS", "Sartorius (Entris)");
 
         public static readonly Device SARTORIUS_SBI =
             new SartoriusSbi("SARTORIUS_SBI", "Sartorius (OEM, SBI Protocol)");
@@ -514,10 +514,10 @@ namespace DraroNex
             }
         }
 
-        private class DenverInstrument01 : Device
+        private class DenverInstrument : Device
         {
             private readonly ComParameters _comParameters;
-            public DenverInstrument01(string name, string display)
+            public DenverInstrument(string name, string display)
                 : base(name, display)
             {
                 _comParameters = new ComParameters(1200, 7, StopBits.One, Parity.Odd, 10, Handshake.RequestToSend);
